@@ -931,6 +931,8 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
                     if (!deleteDir.Exists)
                     {
                         Directory.CreateDirectory(deleteDir.FullName);
+                        // Mono keeps the state that Exists read above until the object is refreshed.
+                        deleteDir.Refresh();
                         deleteDir.Attributes = FileAttributes.Hidden;
                     }
 
@@ -1084,7 +1086,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
         public ServerStatusMsg BuildCacheByProjects(bool ReplaceSolution, string MachineName, string UserName, CymeFenFileMgrServerFileStatus FileStatus, CymeFenFileMgrServerCheckoutStatus CheckOutStatus, bool SaveCache, bool RefreshSolution)
         {
             ServerStatusMsg retVal;
-            CymeFenFileMgrFileStatus defaultFileStatus = FileStatus;
+            CymeFenFileMgrFileStatus defaultFileStatus = (CymeFenFileMgrFileStatus)FileStatus;
             try
             {
                 _SvcHelper.BuildCacheByProjects(ReplaceSolution, MachineName, UserName, defaultFileStatus, _DefaultCheckOutStatus, SaveCache, true);
@@ -1367,7 +1369,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
         {
             var retVal = new ServerStatusMsg();
 
-            retVal.CacheStatus = _SvcHelper.CacheStatus;
+            retVal.CacheStatus = (CymeFenFileMgrServerCacheStatus)_SvcHelper.CacheStatus;
             retVal.ServerName = _ServerName;
             retVal.ServerShare = _ServerShare;
             retVal.Status = CymeFenFileMgrServerStatus.OnLine;
@@ -1383,7 +1385,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 
             retVal.Archived = Solution.Archived;
             retVal.CheckOutDate = Solution.CheckOutDate;
-            retVal.CheckOutStatus = Solution.CheckOutStatus;
+            retVal.CheckOutStatus = (CymeFenFileMgrServerCheckoutStatus)Solution.CheckOutStatus;
             retVal.ClientName = Solution.ClientName;
             retVal.CreatedByID = Solution.CreatedByID;
             retVal.Designer = Solution.Designer;
@@ -1428,7 +1430,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 
             retVal.Archived = SolutionMsg.Archived;
             retVal.CheckOutDate = SolutionMsg.CheckOutDate;
-            retVal.CheckOutStatus = SolutionMsg.CheckOutStatus;
+            retVal.CheckOutStatus = (CymeFenFileMgrCheckoutStatus)SolutionMsg.CheckOutStatus;
             retVal.ClientName = SolutionMsg.ClientName;
             retVal.CreatedByID = SolutionMsg.CreatedByID;
             retVal.Designer = SolutionMsg.Designer;
@@ -1476,8 +1478,8 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
                 retVal.FileGUID = ProjectFile.FileGUID;
                 retVal.FileName = ProjectFile.FileName;
                 retVal.FileSize = ProjectFile.FileSize;
-                retVal.FileStatus = ProjectFile.FileStatus;
-                retVal.FileType = ProjectFile.FileType;
+                retVal.FileStatus = (CymeFenFileMgrServerFileStatus)ProjectFile.FileStatus;
+                retVal.FileType = (CymeFenFileMgrServerFileTypes)ProjectFile.FileType;
                 retVal.ProjectFolder = ProjectFile.ProjectFolder;
                 retVal.ProjectRootFolder = ProjectFile.ProjectRootFolder;
                 retVal.SolutionGUID = ProjectFile.SolutionGUID;
@@ -1496,8 +1498,8 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
                 retVal.FileGUID = FileMsg.FileGUID;
                 retVal.FileName = FileMsg.FileName;
                 retVal.FileSize = FileMsg.FileSize;
-                retVal.FileStatus = FileMsg.FileStatus;
-                retVal.FileType = FileMsg.FileType;
+                retVal.FileStatus = (CymeFenFileMgrFileStatus)FileMsg.FileStatus;
+                retVal.FileType = (CymeFenFileMgrFileTypes)FileMsg.FileType;
                 retVal.ProjectFolder = FileMsg.ProjectFolder;
                 retVal.ProjectRootFolder = _ProjectRootFolder;
                 retVal.SolutionGUID = FileMsg.SolutionGUID;
@@ -1531,7 +1533,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
             }
             else
             {
-                CheckOutStatus = SolutionMsg.CheckOutStatus;
+                CheckOutStatus = (CymeFenFileMgrCheckoutStatus)SolutionMsg.CheckOutStatus;
                 CheckOutDate = SolutionMsg.CheckOutDate;
             }
         }
