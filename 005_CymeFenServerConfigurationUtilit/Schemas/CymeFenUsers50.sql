@@ -37,8 +37,8 @@ CREATE TABLE [dbo].[tblCymeFenGroupPermissions] (
 	PRIMARY KEY ([GroupID], [PermissionID])
 )
 GO
--- LIC_TYPE 0 main, 1 add-on; LIC_INSTALL_TYPE 0 licence server, 1 machine locked. A licence that
--- is its own parent stands alone; an add-on's parent is the main licence holding it.
+-- LIC_TYPE 0 main, 1 add-on; LIC_INSTALL_TYPE 0 licence server, 1 machine locked. A main licence,
+-- and an add-on no main licence holds, is its own parent; a held add-on's parent is its main licence.
 CREATE TABLE [dbo].[LICENSE] (
 	[LIC_ID] [int] NOT NULL PRIMARY KEY,
 	[LIC_NAME] [varchar](50) NOT NULL,

@@ -53,6 +53,18 @@ namespace Registration.Manager
                                     // Create Our New View
                                     view = new ManageUsersAndPermissionView();
                                 }
+                                else
+                                    if (t.Equals(typeof(LicensesAssigned)) == true)
+                                    {
+                                        // Create Our New View
+                                        view = new LicensesAssigned();
+                                    }
+                                    else
+                                        if (t.Equals(typeof(LicenseDetailView)) == true)
+                                        {
+                                            // Create Our New View
+                                            view = new LicenseDetailView();
+                                        }
 
 
             return view;
