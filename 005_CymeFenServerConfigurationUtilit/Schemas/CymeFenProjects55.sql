@@ -1,4 +1,6 @@
--- 5.5 update of CymeFenProjects50: the file manager tables (CymeFen.FileManager.Data).
+-- 5.5 update of CymeFenProjects50: the file manager tables (CymeFen.FileManager.Data), each
+-- created once, so the update can run again on a 5.5 database.
+IF OBJECT_ID(N'[dbo].[ProjectInfo]') IS NULL
 CREATE TABLE [dbo].[ProjectInfo] (
 	[ID] uniqueidentifier NOT NULL,
 	[Client] nvarchar(50) NOT NULL,
@@ -24,6 +26,7 @@ CREATE TABLE [dbo].[ProjectInfo] (
 	CONSTRAINT [PK_ProjectInfo] PRIMARY KEY ([ID])
 )
 GO
+IF OBJECT_ID(N'[dbo].[ProjectRevisionInfo]') IS NULL
 CREATE TABLE [dbo].[ProjectRevisionInfo] (
 	[ProjectID] uniqueidentifier NOT NULL,
 	[ID] uniqueidentifier NOT NULL,
@@ -37,6 +40,7 @@ CREATE TABLE [dbo].[ProjectRevisionInfo] (
 	CONSTRAINT [FK_ProjectRevisionInfo_ProjectInfo] FOREIGN KEY ([ProjectID]) REFERENCES [dbo].[ProjectInfo] ([ID]) ON DELETE CASCADE ON UPDATE CASCADE
 )
 GO
+IF OBJECT_ID(N'[dbo].[ProjectFileInfo]') IS NULL
 CREATE TABLE [dbo].[ProjectFileInfo] (
 	[ProjectID] uniqueidentifier NOT NULL,
 	[ID] uniqueidentifier NOT NULL,

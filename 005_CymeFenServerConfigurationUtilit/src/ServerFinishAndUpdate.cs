@@ -17,6 +17,7 @@ using CymeFen.Server.ConfigurationUtility.Entity;
 
 using CymeFen.SystemIntegrator.Registration.Client.Entity;
 using CymeFen.Server.ConfigurationUtility.Util;
+using ConfigurationBuilder = CymeFen.Server.ConfigurationUtility.Util.ConfigurationBuilder;
 using CymeFen.Utility;
 using Microsoft.Win32;
 

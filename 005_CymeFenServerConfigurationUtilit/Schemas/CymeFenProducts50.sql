@@ -1,0 +1,2 @@
+-- CymeFenProducts50: the shared products database (5.0 schema). No part of the server uses a
+-- table of it, so the wizard only creates the database. Batches are split on GO.

@@ -1,0 +1,2 @@
+-- CymeFenUsers55: the 5.5 updates of the users database. The 5.0 script already holds every
+-- table the 5.5 server uses, so there is nothing to change. Batches are split on GO.
