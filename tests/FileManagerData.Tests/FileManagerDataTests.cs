@@ -46,7 +46,7 @@ namespace FileManagerData.Tests
 
 		string Import(params string[] solutions)
 		{
-			string cnn = TestDatabase.Create("FileMgrTests_Projects50", "CymeFenProjects50.sql", "CymeFenProjects55.sql");
+			string cnn = TestDatabase.Create("FileManagerDataTests_Projects50", "CymeFenProjects50.sql", "CymeFenProjects55.sql");
 			DataConverter converter = new DataConverter(cnn);
 			converter.OnConvertWarning += (s, e) => warnings.Add(e.Message);
 			converter.ImportServerCacheFile(Cache(solutions), "/srv/projects");
