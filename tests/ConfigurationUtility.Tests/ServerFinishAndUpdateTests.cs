@@ -71,15 +71,27 @@ namespace CymeFen.Server.ConfigurationUtility.Tests
 		}
 
 		[Fact]
-		public void Upgrade_UpdatesTheExistingSchemasWithoutAnAdmin_AndKeepsAGivenConnectionString()
+		public void Upgrade50_ResetsCollations_ConvertsTheCache_UpdatesTheSchemasWithoutAnAdmin_KeepsAGivenConnectionString()
 		{
 			TestDatabase.Create(Users, "CymeFenUsers50.sql");
 			TestDatabase.Create(Projects, "CymeFenProjects50.sql");
 			TestDatabase.Create(Products, "CymeFenProducts50.sql");
+			// the collation reset and the cache conversion work on the database named CymeFenProjects50
+			using (SqlConnection cnn = new SqlConnection(TestDatabase.Create("CymeFenProjects50", "CymeFenProjects50.sql", "CymeFenProjects55.sql")))
+			{
+				cnn.Open();
+				TestDatabase.Execute(cnn, "ALTER TABLE tblCymeFenProjects ALTER COLUMN ProjectName nvarchar(255) COLLATE Latin1_General_CS_AS NULL");
+			}
+			string cache = Path.Combine(Dir, "WizardTests.Cache.xml");
+			File.WriteAllText(cache, "<ProjectSolutions><ProjectSolution><ProjectName>Old</ProjectName><ProjectFileName>Old.dtl</ProjectFileName><ProjectFolder>Old</ProjectFolder>" +
+				"<ProjectCreateDate>2024-03-01T09:00:00</ProjectCreateDate><ProjectLastModDate>2024-03-01T09:00:00</ProjectLastModDate><Revision>1</Revision>" +
+				"<Archived>false</Archived><TotInstalledPrice>0</TotInstalledPrice><CreatedByID>1</CreatedByID><UserId>0</UserId></ProjectSolution></ProjectSolutions>");
 			int exit;
-			string output = Run(out exit, "/IsUpgradeInstall:true", "/Install50DatabaseSchemas:false", "/AdminName:wizadmin", "/UsersDbConnectionString:Server=given;Database=Users");
+			string output = Run(out exit, "/IsUpgradeInstall:true", "/Version:5.0", "/Install50DatabaseSchemas:false", "/AdminName:wizadmin", "/UsersDbConnectionString:Server=given;Database=Users", "/CacheFilePath:" + cache);
 
 			Assert.True(exit == 0, output);
+			Assert.Equal("SQL_Latin1_General_CP1_CI_AS", Scalar("CymeFenProjects50", "SELECT COLLATION_NAME FROM INFORMATION_SCHEMA.COLUMNS WHERE COLUMN_NAME = 'ProjectName'"));
+			Assert.Equal(Path.Combine(Dir, "Projects", "Old"), Scalar("CymeFenProjects50", "SELECT Folder FROM ProjectInfo WHERE Name = 'Old'"));
 			Assert.Equal(0, Scalar(Projects, "SELECT COUNT(*) FROM ProjectInfo"));
 			Assert.Equal(0, Scalar(Users, "SELECT COUNT(*) FROM ADMIN_USERS"));
 			Assert.DoesNotContain("UsersDbConnectionString connection string not set", output);
