@@ -12,32 +12,15 @@ namespace CymeFen.FileManager.Data
 	/// <summary>
 	/// Converts the file manager service's solution cache into the file manager tables.
 	/// </summary>
-	public class DataConverter
+	public class DataConverter : DataConversion
 	{
-		public delegate void ConversionStatusUpdateHandler(object sender, ConversionStatusUpdateEventArgs e);
-
-		public delegate void ConversionWarningHandler(object sender, ConversionWarningEventArgs e);
-
-		/// <summary>
-		/// Occurs when the conversion makes progress.
-		/// </summary>
-		public event ConversionStatusUpdateHandler OnStatusChanged;
-
-		/// <summary>
-		/// Occurs when a solution cannot be converted.
-		/// </summary>
-		public event ConversionWarningHandler OnConvertWarning;
-
 		/// <summary>
 		/// The service's file type names, in the order of their numbers.
 		/// </summary>
 		private static readonly string[] _fileTypes = { "DTL", "Visio", "AutoCAD", "Other", "DTLRev", "DTS", "ZIP" };
 
-		private string _connectionString;
-
-		public DataConverter(string connectionString)
+		public DataConverter(string connectionString) : base(connectionString)
 		{
-			_connectionString = connectionString;
 		}
 
 		/// <summary>
@@ -155,19 +138,6 @@ namespace CymeFen.FileManager.Data
 		private static DateTime date(XElement element, string name)
 		{
 			return XmlConvert.ToDateTime(value(element, name), XmlDateTimeSerializationMode.Local);
-		}
-
-		private void statusChanged(int percentComplete, string message)
-		{
-			if (OnStatusChanged != null)
-				OnStatusChanged(this, new ConversionStatusUpdateEventArgs(percentComplete, message));
-		}
-
-		private void warning(string message)
-		{
-			Trace.TraceWarning(message);
-			if (OnConvertWarning != null)
-				OnConvertWarning(this, new ConversionWarningEventArgs(message));
 		}
 	}
 }

@@ -7,32 +7,15 @@ namespace CymeFen.FileManager.Data
 	/// <summary>
 	/// Repairs the file manager tables after a conversion: project rows without a GUID, and the indexes.
 	/// </summary>
-	public class RepairProjectGUIDTable
+	public class RepairProjectGUIDTable : DataConversion
 	{
-		public delegate void ConversionStatusUpdateHandler(object sender, ConversionStatusUpdateEventArgs e);
-
-		public delegate void ConversionWarningHandler(object sender, ConversionWarningEventArgs e);
-
-		/// <summary>
-		/// Occurs when the repair makes progress.
-		/// </summary>
-		public event ConversionStatusUpdateHandler OnStatusChanged;
-
-		/// <summary>
-		/// Occurs when a repair step fails.
-		/// </summary>
-		public event ConversionWarningHandler OnConvertWarning;
-
 		private static readonly string[,] _indexes = {
 			{ "IX_ProjectInfo_Folder", "ProjectInfo", "[Folder], [Filename]" },
 			{ "IX_ProjectRevisionInfo_ProjectID", "ProjectRevisionInfo", "[ProjectID]" },
 			{ "IX_ProjectFileInfo_ProjectID", "ProjectFileInfo", "[ProjectID]" } };
 
-		private string _connectionString;
-
-		public RepairProjectGUIDTable(string connectionString)
+		public RepairProjectGUIDTable(string connectionString) : base(connectionString)
 		{
-			_connectionString = connectionString;
 		}
 
 		/// <summary>
@@ -90,19 +73,6 @@ namespace CymeFen.FileManager.Data
 				}
 			}
 			statusChanged(100, "Indexes created.");
-		}
-
-		private void statusChanged(int percentComplete, string message)
-		{
-			if (OnStatusChanged != null)
-				OnStatusChanged(this, new ConversionStatusUpdateEventArgs(percentComplete, message));
-		}
-
-		private void warning(string message)
-		{
-			Trace.TraceWarning(message);
-			if (OnConvertWarning != null)
-				OnConvertWarning(this, new ConversionWarningEventArgs(message));
 		}
 	}
 }
