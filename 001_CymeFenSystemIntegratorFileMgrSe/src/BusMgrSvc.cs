@@ -276,8 +276,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 				// A freash status read lets us see if the project is checked 
 				// out already
 				Status = this.GetStatus(ProjectGUID, CheckOutUserId, CheckOutUserName);
-				// The release goes through whatever factory the field currently holds, not one
-				// built for this user.
+				_BMDBProjectFact = new BizMgrDBProjectFactory(CheckOutUserId, CheckOutUserName);
 				_BMDBProjectFact.CheckOutProject(_BMConnString, ProjectGUID, EmptyUserId, EmptyUserName, IsCheckOut);
 				Status = this.GetStatus(ProjectGUID, CheckOutUserId, CheckOutUserName);
 			}

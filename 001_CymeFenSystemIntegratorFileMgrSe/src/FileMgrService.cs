@@ -1089,7 +1089,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
             CymeFenFileMgrFileStatus defaultFileStatus = (CymeFenFileMgrFileStatus)FileStatus;
             try
             {
-                _SvcHelper.BuildCacheByProjects(ReplaceSolution, MachineName, UserName, defaultFileStatus, _DefaultCheckOutStatus, SaveCache, true);
+                _SvcHelper.BuildCacheByProjects(ReplaceSolution, MachineName, UserName, defaultFileStatus, (CymeFenFileMgrCheckoutStatus)CheckOutStatus, SaveCache, RefreshSolution);
             }
             catch (IOException ex)
             {
@@ -1479,7 +1479,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
                 retVal.FileName = ProjectFile.FileName;
                 retVal.FileSize = ProjectFile.FileSize;
                 retVal.FileStatus = (CymeFenFileMgrServerFileStatus)ProjectFile.FileStatus;
-                retVal.FileType = (CymeFenFileMgrServerFileTypes)ProjectFile.FileType;
+                retVal.FileType = ProjectFile.FileType;
                 retVal.ProjectFolder = ProjectFile.ProjectFolder;
                 retVal.ProjectRootFolder = ProjectFile.ProjectRootFolder;
                 retVal.SolutionGUID = ProjectFile.SolutionGUID;
@@ -1499,7 +1499,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
                 retVal.FileName = FileMsg.FileName;
                 retVal.FileSize = FileMsg.FileSize;
                 retVal.FileStatus = (CymeFenFileMgrFileStatus)FileMsg.FileStatus;
-                retVal.FileType = (CymeFenFileMgrFileTypes)FileMsg.FileType;
+                retVal.FileType = FileMsg.FileType;
                 retVal.ProjectFolder = FileMsg.ProjectFolder;
                 retVal.ProjectRootFolder = _ProjectRootFolder;
                 retVal.SolutionGUID = FileMsg.SolutionGUID;

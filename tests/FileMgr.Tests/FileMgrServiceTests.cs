@@ -159,6 +159,8 @@ namespace CymeFen.FileMgr.Tests
             string guid = CheckedIn(svc, "Alpha");
             svc.CheckOutSolution2(Msg("Alpha", guid, "ann", 1, NotCheckedOut));
             Assert.EndsWith("CymeFenFileMgrCheckInOutException", Fault(() => svc.UndoCheckOutSolution(Msg("Alpha", guid, "bob", 2, Mine), false)));
+            // another user's check-in of a new project comes between
+            svc.CheckInSolution(Msg("Beta", Project("Beta"), "bob", 2, Mine, "Beta.dtl"));
             Assert.Equal(NotCheckedOut, svc.UndoCheckOutSolution(Msg("Alpha", guid, "ann", 1, Mine), false).CheckOutStatus);
             Assert.False(new BusMgrSvc().GetStatus(guid, 1, "ann").CheckedOut);
             // the cache's holder (nobody) asks, but the database holds no check-out for it
@@ -208,6 +210,7 @@ namespace CymeFen.FileMgr.Tests
             Assert.Single(svc.GetSolutionCache());
             svc.BuildCacheByProjects(false, string.Empty, string.Empty, CymeFenFileMgrServerFileStatus.SameServerLocal, NotCheckedOut, true, true);
             Assert.Equal(new[] { "Alpha", "Beta" }, svc.GetSolutionCache().Select(s => s.ProjectName).OrderBy(n => n));
+            Assert.Equal(NotCheckedOut, svc.GetSolutionCache().Single(s => s.ProjectName == "Beta").CheckOutStatus);
             File.Delete(Path.Combine(_Root, "Beta", "Beta.dtl"));
             Assert.Equal(Dirty, svc.UpdateCache(false, true).CacheStatus);
             Assert.Equal("Alpha", svc.GetSolutionCache().Single().ProjectName);
@@ -232,10 +235,18 @@ namespace CymeFen.FileMgr.Tests
             Assert.Contains(svc.RefreshSolution(alpha, true).ProjectFiles, f => f.FileName == "Site.dwg" && f.FileType == CymeFenFileMgrServerFileTypes.AutoCAD);
             Assert.EndsWith("CymeFenFileMgrCacheException", Fault(() => svc.RefreshSolution(nope, true)));
 
+            Directory.CreateDirectory(Path.Combine(_Root, "Alpha", "Sub"));
+            File.WriteAllText(Path.Combine(_Root, "Alpha", "Sub", "Keep.txt"), "keep");
             Assert.Equal("Archive", svc.MoveSolution(alpha, "Archive", true).ProjectFolder);
             Assert.False(Directory.Exists(Path.Combine(_Root, "Alpha")));
             Assert.True(File.Exists(Path.Combine(_Root, "Archive", "Site.dwg")));
+            Assert.True(File.Exists(Path.Combine(_Root, "Archive", "Sub", "Keep.txt")));
             Assert.Equal(guid, svc.GetSolution(Path.Combine(_Root, "Archive", "Alpha.dtl")).ProjectGUID);
+            // into a folder inside its own
+            alpha.ProjectFolder = "Archive";
+            svc.MoveSolution(alpha, Path.Combine("Archive", "Old"), true);
+            Assert.Equal(new[] { "Alpha.dtl", "Alpha.dts", "Plan.vsd", "Site.dwg" }, Directory.GetFiles(Path.Combine(_Root, "Archive", "Old")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.True(File.Exists(Path.Combine(_Root, "Archive", "Old", "Sub", "Keep.txt")));
             Assert.EndsWith("CymeFenFileMgrCacheException", Fault(() => svc.MoveSolution(nope, "Elsewhere", true)));
         }
 

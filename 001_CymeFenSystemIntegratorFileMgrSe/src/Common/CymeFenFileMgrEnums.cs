@@ -36,20 +36,6 @@ namespace CymeFen.SystemIntegrator.FileMgr.Common
     }
 
     /// <summary>
-    /// File type; the numbers match CymeFenFileMgrServerFileTypes.
-    /// </summary>
-    public enum CymeFenFileMgrFileTypes
-    {
-        DTL = 0,
-        Visio = 1,
-        AutoCAD = 2,
-        Other = 3,
-        DTLRev = 4,
-        DTS = 5,
-        ZIP = 6
-    }
-
-    /// <summary>
     /// Cache state; the numbers match CymeFenFileMgrServerCacheStatus (NotValid is NotAvailable).
     /// </summary>
     public enum CymeFenFileMgrCacheStatus

@@ -5,6 +5,7 @@ using System.IO;
 using System.Xml.Serialization;
 using CymeFen.SystemIntegrator.Common;
 using CymeFen.SystemIntegrator.FileMgr.Common.BusinessObjects;
+using CymeFen.SystemIntegrator.FileMgr.Server;
 
 namespace CymeFen.SystemIntegrator.FileMgr.Common
 {
@@ -252,18 +253,23 @@ namespace CymeFen.SystemIntegrator.FileMgr.Common
         {
             if (!GetSolution(ref Solution))
                 return false;
-            string from = BuildFileName(Solution.ProjectRootFolder, Solution.ProjectFolder, string.Empty);
-            string to = BuildFileName(Solution.ProjectRootFolder, DestinationFolder, string.Empty);
+            string from = Path.GetFullPath(BuildFileName(Solution.ProjectRootFolder, Solution.ProjectFolder, string.Empty)).TrimEnd(Path.DirectorySeparatorChar);
+            string to = Path.GetFullPath(BuildFileName(Solution.ProjectRootFolder, DestinationFolder, string.Empty)).TrimEnd(Path.DirectorySeparatorChar);
+            // A destination inside the project's own folder is not moved into itself.
+            string skip = to.StartsWith(from + Path.DirectorySeparatorChar) ? to + Path.DirectorySeparatorChar : null;
             Directory.CreateDirectory(to);
-            foreach (string path in Directory.GetFiles(from))
+            foreach (string path in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
             {
-                string target = Path.Combine(to, Path.GetFileName(path));
+                if (skip != null && path.StartsWith(skip))
+                    continue;
+                string target = Path.Combine(to, path.Substring(from.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
                 if (File.Exists(target))
                     File.Delete(target);
                 File.Move(path, target);
             }
             if (RemoveFolder)
-                Directory.Delete(from, true);
+                RemoveEmptyFolders(from, to);
             SetFolder(Solution, DestinationFolder);
             SaveSolution(Solution);
             CacheStatus = CymeFenFileMgrCacheStatus.Dirty;
@@ -300,6 +306,16 @@ namespace CymeFen.SystemIntegrator.FileMgr.Common
         #endregion Solutions
 
         #region Private Methods
+
+        /// <summary>Deletes Folder and its subfolders that hold no file, leaving Keep and what is in it.</summary>
+        private static void RemoveEmptyFolders(string Folder, string Keep)
+        {
+            foreach (string dir in Directory.GetDirectories(Folder))
+                if (dir != Keep)
+                    RemoveEmptyFolders(dir, Keep);
+            if (Directory.GetFileSystemEntries(Folder).Length == 0)
+                Directory.Delete(Folder);
+        }
 
         private string CachePath()
         {
@@ -398,8 +414,8 @@ namespace CymeFen.SystemIntegrator.FileMgr.Common
                     file = new ProjectFile();
                     file.FileName = Path.GetFileName(path);
                     file.FileGUID = Guid.NewGuid().ToString();
-                    file.FileType = extension == PROJECT_EXT ? CymeFenFileMgrFileTypes.DTL : extension == ".vsd" ? CymeFenFileMgrFileTypes.Visio
-                        : extension == ".dwg" ? CymeFenFileMgrFileTypes.AutoCAD : extension == ".zip" ? CymeFenFileMgrFileTypes.ZIP : CymeFenFileMgrFileTypes.Other;
+                    file.FileType = extension == PROJECT_EXT ? CymeFenFileMgrServerFileTypes.DTL : extension == ".vsd" ? CymeFenFileMgrServerFileTypes.Visio
+                        : extension == ".dwg" ? CymeFenFileMgrServerFileTypes.AutoCAD : extension == ".zip" ? CymeFenFileMgrServerFileTypes.ZIP : CymeFenFileMgrServerFileTypes.Other;
                     file.FileStatus = FileStatus;
                     file.ProjectFolder = Solution.ProjectFolder;
                     file.ProjectRootFolder = Solution.ProjectRootFolder;

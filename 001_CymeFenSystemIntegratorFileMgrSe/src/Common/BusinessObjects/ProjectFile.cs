@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CymeFen.SystemIntegrator.FileMgr.Server;
 
 namespace CymeFen.SystemIntegrator.FileMgr.Common.BusinessObjects
 {
@@ -10,7 +11,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Common.BusinessObjects
     {
         public string FileName { get; set; }
         public string FileGUID { get; set; }
-        public CymeFenFileMgrFileTypes FileType { get; set; }
+        public CymeFenFileMgrServerFileTypes FileType { get; set; }
         public CymeFenFileMgrFileStatus FileStatus { get; set; }
         public long FileSize { get; set; }
         public DateTime FileDateTime { get; set; }
