@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using CymeFen.Tests.Shared;
 using Registration;
+using Registration.Util;
 using Registration.View;
 using Xunit;
 
@@ -101,13 +104,24 @@ namespace Registration.Tests
 			{
 				Assert.NotNull(console);
 				Assert.Equal("admin", GlobalCls.user.Name);
-				Assert.Equal("Company Profile", console.Text);
-				Assert.Equal("Assign Licenses", console.ShowView(1).FormTitle);
 				Assert.Equal("Assign Licenses", console.Text);
+				Assert.Equal("Manage Groups", console.ShowView(1).FormTitle);
+				Assert.Equal("Manage Groups", console.Text);
 			}
 			Assert.Null(p.ShowCompanyProfileForUser("admin", "S3CRET"));
 			Assert.Null(p.ShowCompanyProfileForUser("alice", "s3cret"));
 			Assert.Null(p.ShowCompanyProfileForUser("admin", ""));
+		}
+
+		[Fact]
+		public void Registration_OnlyAnHttpServersAnswerCounts()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			SettingsBase settings = (SettingsBase)typeof(RegistrationUtility).Assembly.GetType("Registration.Properties.Settings").GetProperty("Default").GetValue(null);
+			settings["RegistrationServer"] = new Uri(folder).AbsoluteUri + "/";
+			Assert.False(RegistrationUtility.Registered().IsRegistered);
+			Directory.Delete(folder, true);
 		}
 
 		[Fact]

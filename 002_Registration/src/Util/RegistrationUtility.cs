@@ -37,10 +37,14 @@ namespace Registration.Util
 			RegistrationInfo ri = new RegistrationInfo();
 			try
 			{
+				Uri server = new Uri(Settings.Default.RegistrationServer + path);
+				// Only an HTTP server's 2xx answer counts; WebClient would also "answer" for a file:// address.
+				if (server.Scheme != Uri.UriSchemeHttp && server.Scheme != Uri.UriSchemeHttps)
+					throw new WebException("The registration server must be an HTTP or HTTPS address: " + server);
 				using (WebClient wc = new WebClient())
 				{
 					wc.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-					ri.Message = wc.UploadString(Settings.Default.RegistrationServer + path, form);
+					ri.Message = wc.UploadString(server, form);
 					ri.IsRegistered = true;
 				}
 			}

@@ -1,26 +1,21 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Registration.Manager;
 
 namespace Registration.View
 {
 	/// <summary>The administration console: the list of views at the left, the chosen one beside it.</summary>
 	public class CoProfile : Form
 	{
-		private ViewManager viewManager = new ViewManager();
 		private ListBox viewList = new ListBox { Dock = DockStyle.Left, Width = 170, IntegralHeight = false };
 		private Label header = new Label { Dock = DockStyle.Top, Height = 30, Font = new Font(SystemFonts.DefaultFont.FontFamily, 12F, FontStyle.Bold), TextAlign = ContentAlignment.MiddleLeft };
 		private Panel viewPanel = new Panel { Dock = DockStyle.Fill };
-		private string[] names = { "Company Profile", "Licenses", "Groups", "Users", "Admin Users", "Users and Permissions", "Validation Log", "Databases" };
+		private string[] names = { "Licenses", "Groups" };
 		private Func<ViewBase>[] views;
 
 		public CoProfile()
 		{
-			views = new Func<ViewBase>[] { () => viewManager.GetView(typeof(ProfileView)), () => new LicenseManagerView(), () => new ManageGroupView(),
-				() => viewManager.GetView(typeof(UserAdmin)), () => viewManager.GetView(typeof(ManageAdminUserView)),
-				() => viewManager.GetView(typeof(ManageUsersAndPermissionView)), () => viewManager.GetView(typeof(ValidationLogView)),
-				() => viewManager.GetView(typeof(DatabaseManager)) };
+			views = new Func<ViewBase>[] { () => new LicenseManagerView(), () => new ManageGroupView() };
 			ClientSize = new Size(1000, 400);
 			StartPosition = FormStartPosition.CenterScreen;
 			viewList.Items.AddRange(names);
