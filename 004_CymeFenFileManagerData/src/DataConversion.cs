@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 
 namespace CymeFen.FileManager.Data
 {
@@ -76,7 +75,6 @@ namespace CymeFen.FileManager.Data
 
 		protected void warning(string message)
 		{
-			Trace.TraceWarning(message);
 			if (OnConvertWarning != null)
 				OnConvertWarning(this, new ConversionWarningEventArgs(message));
 		}

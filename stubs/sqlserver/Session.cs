@@ -105,24 +105,6 @@ namespace SqlServerStandIn
 	[SqliteFunction(Name = "DB_ID", Arguments = 1, FuncType = FunctionType.Scalar)]
 	class DbIdFn : SqliteFunction { public override object Invoke(object[] a) { return Program.DbId(a[0]); } }
 
-	[SqliteFunction(Name = "SERVERPROPERTY", Arguments = 1, FuncType = FunctionType.Scalar)]
-	class ServerPropertyFn : SqliteFunction
-	{
-		public override object Invoke(object[] a)
-		{
-			switch (Convert.ToString(a[0]).ToLowerInvariant())
-			{
-				case "collation": return Program.Collation;
-				case "productversion": return "11.0.2100.60";
-				case "productlevel": return "RTM";
-				case "edition": return "Express Edition";
-				case "engineedition": return 4L;
-				case "machinename": case "servername": return Environment.MachineName;
-			}
-			return null;
-		}
-	}
-
 	[SqliteFunction(Name = "DATABASEPROPERTYEX", Arguments = 2, FuncType = FunctionType.Scalar)]
 	class DatabasePropertyFn : SqliteFunction
 	{
@@ -130,13 +112,7 @@ namespace SqlServerStandIn
 		{
 			string db = Program.Database(a[0] as string);
 			if (db == null) return null;
-			switch (Convert.ToString(a[1]).ToLowerInvariant())
-			{
-				case "collation": return Program.DbCollation(db);
-				case "version": return 706L;
-				case "status": return "ONLINE";
-			}
-			return null;
+			return Convert.ToString(a[1]).ToLowerInvariant() == "collation" ? Program.DbCollation(db) : null;
 		}
 	}
 
@@ -177,8 +153,6 @@ namespace SqlServerStandIn
 
 		const string Catalog =
 			"CREATE TEMP VIEW IF NOT EXISTS sys_tables AS SELECT name, name AS object_id, 'U' AS type FROM main.sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' AND name <> '__database';" +
-			"CREATE TEMP VIEW IF NOT EXISTS sys_objects AS SELECT name, object_id, type FROM sys_tables UNION ALL SELECT name, name, 'V' FROM main.sqlite_master WHERE type = 'view';" +
-			"CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT c.name, m.name AS object_id FROM sys_tables m JOIN pragma_table_info(m.name) c;" +
 			"CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS SELECT name, tbl_name AS object_id FROM main.sqlite_master WHERE type = 'index';" +
 			"CREATE TEMP VIEW IF NOT EXISTS INFORMATION_SCHEMA_TABLES AS SELECT 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, 'BASE TABLE' AS TABLE_TYPE FROM sys_tables;" +
 			// the declared type is "TYPE [collation [(length)]]" for text, see TSql.Column
@@ -187,8 +161,7 @@ namespace SqlServerStandIn
 			"CASE WHEN instr(t, '(') > 0 THEN CAST(replace(substr(t, instr(t, '(') + 1), ' ', '') AS INT) END END AS CHARACTER_MAXIMUM_LENGTH, " +
 			"CASE WHEN t LIKE '%CHAR %' OR t LIKE '%TEXT %' OR t LIKE 'SYSNAME %' THEN substr(r, 1, instr(r, ' ') - 1) END AS COLLATION_NAME " +
 			"FROM (SELECT m.name AS TABLE_NAME, c.name AS COLUMN_NAME, c.type || ' ' AS t, substr(c.type, instr(c.type || ' ', ' ') + 1) || ' ' AS r, CASE c.\"notnull\" WHEN 0 THEN 'YES' ELSE 'NO' END AS IS_NULLABLE " +
-			"FROM sys_tables m JOIN pragma_table_info(m.name) c);" +
-			"CREATE TEMP TABLE IF NOT EXISTS sys_databases (name NVARCHAR COLLATE NOCASE, database_id INT, collation_name NVARCHAR, state_desc NVARCHAR); DELETE FROM sys_databases;";
+			"FROM sys_tables m JOIN pragma_table_info(m.name) c);";
 
 		public Session(TcpClient c, int id) { client = c; spid = id; }
 
@@ -543,17 +516,7 @@ namespace SqlServerStandIn
 		{
 			var c = new SqliteCommand(sql, Conn());
 			if (sql.Contains("sys_") || sql.Contains("INFORMATION_SCHEMA_"))
-			{
 				new SqliteCommand(Catalog, conn).ExecuteNonQuery();
-				foreach (string n in new[] { "master" }.Concat(Program.Databases()))
-				{
-					var i = new SqliteCommand("INSERT INTO sys_databases VALUES (@n, @i, @c, 'ONLINE')", conn);
-					i.Parameters.AddWithValue("@n", n);
-					i.Parameters.AddWithValue("@i", Program.DbId(n));
-					i.Parameters.AddWithValue("@c", Program.DbCollation(n));
-					i.ExecuteNonQuery();
-				}
-			}
 			foreach (var p in prms)
 				if (sql.IndexOf(p.Key, StringComparison.OrdinalIgnoreCase) >= 0) c.Parameters.AddWithValue(p.Key, p.Value);
 			return c;
