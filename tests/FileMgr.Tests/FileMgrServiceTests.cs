@@ -247,6 +247,11 @@ namespace CymeFen.FileMgr.Tests
             svc.MoveSolution(alpha, Path.Combine("Archive", "Old"), true);
             Assert.Equal(new[] { "Alpha.dtl", "Alpha.dts", "Plan.vsd", "Site.dwg" }, Directory.GetFiles(Path.Combine(_Root, "Archive", "Old")).Select(Path.GetFileName).OrderBy(n => n));
             Assert.True(File.Exists(Path.Combine(_Root, "Archive", "Old", "Sub", "Keep.txt")));
+            // to the folder it is already in
+            alpha.ProjectFolder = Path.Combine("Archive", "Old");
+            svc.MoveSolution(alpha, alpha.ProjectFolder, true);
+            Assert.Equal(new[] { "Alpha.dtl", "Alpha.dts", "Plan.vsd", "Site.dwg" }, Directory.GetFiles(Path.Combine(_Root, "Archive", "Old")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.True(File.Exists(Path.Combine(_Root, "Archive", "Old", "Sub", "Keep.txt")));
             Assert.EndsWith("CymeFenFileMgrCacheException", Fault(() => svc.MoveSolution(nope, "Elsewhere", true)));
         }
 

@@ -255,8 +255,8 @@ namespace CymeFen.SystemIntegrator.FileMgr.Common
                 return false;
             string from = Path.GetFullPath(BuildFileName(Solution.ProjectRootFolder, Solution.ProjectFolder, string.Empty)).TrimEnd(Path.DirectorySeparatorChar);
             string to = Path.GetFullPath(BuildFileName(Solution.ProjectRootFolder, DestinationFolder, string.Empty)).TrimEnd(Path.DirectorySeparatorChar);
-            // A destination inside the project's own folder is not moved into itself.
-            string skip = to.StartsWith(from + Path.DirectorySeparatorChar) ? to + Path.DirectorySeparatorChar : null;
+            // A destination inside the project's own folder is not moved into itself; its own folder moves nothing.
+            string skip = to.StartsWith(from + Path.DirectorySeparatorChar) || to == from ? to + Path.DirectorySeparatorChar : null;
             Directory.CreateDirectory(to);
             foreach (string path in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
             {
