@@ -5,6 +5,7 @@ using Registration.Presenter;
 using Registration.Util;
 using Registration.Helper;
 using System.Text;
+using System.Security.Cryptography;
 using Registration.Properties;
 
 
@@ -45,8 +46,17 @@ namespace Registration
                         int uStart = strArgs.IndexOf("/username:", 0, StringComparison.InvariantCultureIgnoreCase) + "/username:".Length;
                         int uEnd   = strArgs.IndexOf("/password:", 0, StringComparison.InvariantCultureIgnoreCase) ;
                         
-                        uname = strArgs.Substring(uStart, uEnd - uStart).Trim();
-                        pwd   = strArgs.Substring(uEnd + "/password:".Length).Trim();
+                        if (uEnd > uStart)
+                        {
+                            uname = strArgs.Substring(uStart, uEnd - uStart).Trim();
+                            pwd   = strArgs.Substring(uEnd + "/password:".Length).Trim();
+                        }
+                        else
+                        {
+                            // The password switch comes first and runs up to the username switch.
+                            uname = strArgs.Substring(uStart).Trim();
+                            pwd   = strArgs.Substring(uEnd + "/password:".Length, uStart - "/username:".Length - uEnd - "/password:".Length).Trim();
+                        }
                     }
 
                     string arg0 = args[0].ToLower();
@@ -59,10 +69,14 @@ namespace Registration
                             rf.Initialize(ri);
                             rf.ShowDialog();
                         }
-                        Settings.Default.RememberCredentials = true;
-                        Settings.Default.adminUserName = uname;
-                        Settings.Default.adminPassword = pwd;
-                        Settings.Default.Save();
+                        if (uname != string.Empty)
+                        {
+                            Settings.Default.RememberCredentials = true;
+                            Settings.Default.adminUserName = uname;
+                            // Kept encrypted for this user (DPAPI); the login view decrypts it.
+                            Settings.Default.adminPassword = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwd), null, DataProtectionScope.CurrentUser));
+                            Settings.Default.Save();
+                        }
 
                         if(arg0 == "/register")
                         {
@@ -77,7 +91,7 @@ namespace Registration
 
                         return;
                     }
-                    else if (arg0.StartsWith("/username"))
+                    else if (arg0.StartsWith("/username") || arg0.StartsWith("/password"))
                     {
                         showAdminConsole(uname, pwd);
                         return;

@@ -113,6 +113,36 @@ namespace Registration.Tests
 			Assert.Null(p.ShowCompanyProfileForUser("admin", ""));
 		}
 
+		/// <summary>Runs the console's start with the arguments, closing each window it opens; returns what they were (a login with its user and password).</summary>
+		private static List<string> Start(params string[] args)
+		{
+			List<string> shown = new List<string>();
+			Timer t = new Timer { Interval = 100 };
+			t.Tick += delegate
+			{
+				foreach (Form f in FormsOf(Application.OpenForms))
+				{
+					shown.Add(f is LoginView ? "LoginView " + Get<TextBox>(f, "txtUser").Text + " " + Get<TextBox>(f, "txtPassword").Text : f.GetType().Name);
+					f.Close();
+				}
+			};
+			t.Start();
+			try { typeof(LoginView).Assembly.EntryPoint.Invoke(null, new object[] { args }); }
+			finally { t.Dispose(); }
+			return shown;
+		}
+
+		[Fact]
+		public void Start_ReadsSwitchesInEitherOrderAndRemembersCredentialsEncrypted()
+		{
+			SettingsBase settings = (SettingsBase)typeof(RegistrationUtility).Assembly.GetType("Registration.Properties.Settings").GetProperty("Default").GetValue(null);
+			Assert.Equal(new[] { "CoProfile" }, Start("/password:s3cret", "/username:admin"));
+			Assert.Equal(new[] { "RegistrationForm", "LoginView admin s3cret" }, Start("/register", "/username:admin", "/password:s3cret"));
+			Assert.DoesNotContain("s3cret", (string)settings["adminPassword"]);
+			// Without credentials the remembered ones stay.
+			Assert.Equal(new[] { "RegistrationForm", "LoginView admin s3cret" }, Start("/register"));
+		}
+
 		[Fact]
 		public void Registration_OnlyAnHttpServersAnswerCounts()
 		{
@@ -171,7 +201,11 @@ namespace Registration.Tests
 			{
 				Assert.Equal(1, Drop(v, "201", "101"));
 				Assert.Equal("101", Scalar("SELECT LIC_PARENT_ID FROM LICENSE WHERE LIC_ID = 201"));
-				Assert.Equal("201", Get<TreeView>(v, "LicenseTree").Nodes.Find("101", true)[0].Nodes[0].Name);
+				TreeView tree = Get<TreeView>(v, "LicenseTree");
+				Assert.Equal("201", tree.Nodes.Find("101", true)[0].Nodes[0].Name);
+				// The moved node of the rebuilt tree is selected, and the target stays the selected licence.
+				Assert.Same(tree.Nodes.Find("201", true)[0], tree.SelectedNode);
+				Assert.Equal(101, Get<int>(v, "SelectedLicense"));
 				Assert.Equal(1, Drop(v, "201", "AddOn"));
 				Assert.Equal("201", Scalar("SELECT LIC_PARENT_ID FROM LICENSE WHERE LIC_ID = 201"));
 			}
@@ -227,17 +261,23 @@ namespace Registration.Tests
 		}
 
 		[Fact]
-		public void Groups_EmptyMemberListSentAsZeroMovesAllToEveryone()
+		public void Groups_EmptyListsMoveAllToEveryoneAndClearPermissions()
 		{
+			Scalar("INSERT INTO tblCymeFenGroupPermissions(GroupID,PermissionID) VALUES (1,1)");
 			using (ManageGroupView v = new ManageGroupView())
 			{
 				ListBox members = Get<ListBox>(v, "GrpUsers");
 				members.SelectedItem = members.Items[0];
 				Get<Button>(v, "RemoveUser").PerformClick();
+				Get<ToolStripComboBox>(v, "toolStripComboBox2").Text = "Permissions";
+				ListBox perms = Get<ListBox>(v, "GrpPermissions");
+				perms.SelectedItem = perms.Items[0];
+				Get<Button>(v, "RemovePermission").PerformClick();
 				Get<ToolStripButton>(v, "toolStripSave").PerformClick();
 			}
 			Assert.Equal("0", Scalar("SELECT COUNT(*) FROM USERS WHERE U_GROUP = 1"));
 			Assert.Equal("2", Scalar("SELECT U_GROUP FROM USERS WHERE U_NAME = 'admin'"));
+			Assert.Equal("0", Scalar("SELECT COUNT(*) FROM tblCymeFenGroupPermissions WHERE GroupID = 1"));
 		}
 
 		[Fact]

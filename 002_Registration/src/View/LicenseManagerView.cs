@@ -258,9 +258,10 @@ namespace Registration.View
 
                     if (viewLicenses != null)
                         viewLicenses.SelectedLicense = parentID;
-                    // Rebuilding the tree discards the node just moved, so dragNode no longer
-                    // belongs to the tree when it is made visible and selected below.
+                    // Rebuilding the tree discards the node just moved, so its new node is the one
+                    // made visible and selected below.
                     BuildLicenseTree(parentID);
+                    dragNode = tv.Nodes.Find(dragNode.Name, true)[0];
 
                     LoadView(parentID, typeof(LicenseDetailView));
                 }
@@ -340,8 +341,8 @@ namespace Registration.View
                 {
                     LicenseTree.Nodes[0].Nodes[2].Nodes.Add(Node);
                 }
-                // The matched licence is overwritten below whenever the "Main License" group has a
-                // node, so the first licence-server licence always ends up selected.
+                // The matched licence is selected below; without a match, the first licence-server
+                // licence is.
                 if (_license.Id.Equals(_licId))
                 {
                     _active = _license;
@@ -364,9 +365,10 @@ namespace Registration.View
             LicenseTree.HideSelection = false;
             LicenseTree.ExpandAll();
 
-            if (LicenseTree.Nodes[0].Nodes[0].Nodes.Count > 0)
-            {
+            if (_active == null && LicenseTree.Nodes[0].Nodes[0].Nodes.Count > 0)
                 _active = (ActiveLicense)LicenseTree.Nodes[0].Nodes[0].Nodes[0].Tag;
+            if (_active != null)
+            {
                 SelectedLicense = _active.Id;
                 SelectActiveLicenseNode(_active);
             }
@@ -426,8 +428,8 @@ namespace Registration.View
             // The view returned for type t must be a LicensesAssigned; the cast throws otherwise.
             viewLicenses = (LicensesAssigned)(object)view;
             SelectedLicense = viewLicenses.SelectedLicense;
-            // Rebuilding here also resets SelectedLicense to the first main licence when that
-            // group is not empty.
+            // Rebuilding here keeps SelectedLicense when it names a main licence, else resets it
+            // to the first main licence when that group is not empty.
             BuildLicenseTree(SelectedLicense);
             toolStripEditButton.Text = "Edit";
         }

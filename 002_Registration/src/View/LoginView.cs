@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using Registration.Properties;
 
@@ -31,7 +33,14 @@ namespace Registration.View
 			if (Settings.Default.RememberCredentials)
 			{
 				txtUser.Text = Settings.Default.adminUserName;
-				txtPassword.Text = Settings.Default.adminPassword;
+				try
+				{
+					txtPassword.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(Settings.Default.adminPassword), null, DataProtectionScope.CurrentUser));
+				}
+				catch (Exception)
+				{
+					// Not saved encrypted (earlier versions kept it as plain text): left to be typed.
+				}
 			}
 		}
 

@@ -232,16 +232,13 @@ namespace Registration.View
             }
             
             // Permission ids are joined with a trailing comma, e.g. ids 3 and 5 give "3,5,".
-            // Unlike users, no ids means an empty string, and no update is sent.
+            // Unlike users, no ids means an empty string, which is sent too and clears them.
             string permissionList = "";
             foreach (MyObject p in GrpPermissions.Items)
             { permissionList = permissionList + p.Value + ","; }
 
-            if (permissionList != "")
-            {
-                SIGroupManager PermManager = new SIGroupManager();
-                PermManager.UpdateGroupPermissions(thisGroup.Value, permissionList);
-            }
+            SIGroupManager PermManager = new SIGroupManager();
+            PermManager.UpdateGroupPermissions(thisGroup.Value, permissionList);
 
             
         }
