@@ -141,7 +141,12 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 						//5
 						InitializationProgress(30,"Installing D-Tools SI5 database schemas...");
 						Trace.TraceInformation("Installing D-Tools SI5 database schemas...");
-						install50Schemas();
+						if(!install50Schemas())
+						{
+							Trace.TraceError("The database schemas could not be installed.");
+							InitializationProgress(100,"The database schemas could not be installed.");
+							return false;
+						}
 					}
 
 					_collatePercent=35;
@@ -150,7 +155,11 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 
 					// 7
 					InitializationProgress(40,"Updating registry...");
-					addRegistryKeys();
+					if(!addRegistryKeys())
+					{
+						InitializationProgress(100,"The registry could not be updated.");
+						return false;
+					}
 					
 
 					//7
@@ -192,10 +201,9 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 					InitializationProgress(0,"");
 					InitializationProgress(90,"Starting SI5.5 Server...");
 
-					StartService();
-					InitializationProgress(100,"");
-					flag=true;
-					this._params.CompletedSuccessfully = true ;
+					flag=StartService();
+					InitializationProgress(100,flag ? "" : "The SI5.5 Server service could not be started.");
+					this._params.CompletedSuccessfully = flag ;
 				}
 				else
 				{
@@ -586,6 +594,7 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 				{
 					Trace.TraceInformation("\tServiceName: {0}",controller.ServiceName);
 				}
+				return false;
 			}
 			return true;
 		}
@@ -593,13 +602,12 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 		/// <summary>
 		/// Add keys to the registry.
 		/// </summary>
-		/// <returns>Returns true.</returns>
+		/// <returns>Returns true if both keys were written.</returns>
 		private bool addRegistryKeys()
 		{
 			Trace.TraceInformation("Updating registry settings.");
-			this.addRegKey("ProjectRootDirectory", _params.ProjectRootDirectory);
-			this.addRegKey("DbServerInstance", _params.DbServerInstance);
-			return true;
+			return this.addRegKey("ProjectRootDirectory", _params.ProjectRootDirectory)
+				& this.addRegKey("DbServerInstance", _params.DbServerInstance);
 		}
 
 		/// <summary>
@@ -607,7 +615,8 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 		/// </summary>
 		/// <param name="name">The name.</param>
 		/// <param name="value">The value.</param>
-		private void addRegKey( string name, string value )
+		/// <returns>Returns true if the value was written.</returns>
+		private bool addRegKey( string name, string value )
 		{
 			RegistryKey root = Registry.LocalMachine;
 			string key = @"Software\D-Tools\SI5\Server";
@@ -618,12 +627,17 @@ namespace CymeFen.Server.ConfigurationUtility.Views
 				{
 					appKey = root.CreateSubKey ( key ) ;
 				}
-				appKey.SetValue(name,value);
+				using (appKey)
+				{
+					appKey.SetValue(name,value);
+				}
 			}
 			catch(Exception ex)
 			{
 				Trace.TraceError("Error occured while updating registry: {0}",ex.Message);
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>

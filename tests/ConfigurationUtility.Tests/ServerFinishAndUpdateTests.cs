@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using System.ServiceProcess;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 
@@ -16,9 +17,9 @@ namespace CymeFen.Server.ConfigurationUtility.Tests
 	/// <summary>
 	/// The wizard's last page as its start runs it (through WizardHost), in this folder, which stands
 	/// for the installed server, against the SQL Server stand-in. The tests' App.config names the
-	/// databases and the client file.
+	/// databases and the client file. The service the wizard starts is the one built beside it.
 	/// </summary>
-	public class ServerFinishAndUpdateTests
+	public class ServerFinishAndUpdateTests : IDisposable
 	{
 		private static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
 		private const string Users = "WizardTests_Users50", Projects = "WizardTests_Projects50", Products = "WizardTests_Products50";
@@ -31,6 +32,18 @@ namespace CymeFen.Server.ConfigurationUtility.Tests
 			File.WriteAllText(Path.Combine(Dir, "CymeFen.Services.exe.config"), "<configuration><system.serviceModel><services>" +
 				"<service name=\"CymeFen.SystemIntegrator.FileMgr.Server.FileMgrService\"><endpoint address=\"net.tcp://localhost:9000/FileManagerService\" " +
 				"binding=\"netTcpBinding\" contract=\"CymeFen.SystemIntegrator.FileMgr.Server.IFileMgrService\" /></service></services></system.serviceModel></configuration>");
+			DropDatabases();
+		}
+
+		public void Dispose()
+		{
+			ServiceController service = new ServiceController("CymeFenFileMgrService");
+			if (service.Status == ServiceControllerStatus.Running)
+				service.Stop();
+		}
+
+		private static void DropDatabases()
+		{
 			using (SqlConnection cnn = new SqlConnection(TestDatabase.ConnectionString("master")))
 			{
 				cnn.Open();
@@ -51,6 +64,7 @@ namespace CymeFen.Server.ConfigurationUtility.Tests
 			Assert.Equal(1, Scalar(Users, "SELECT COUNT(*) FROM ADMIN_USERS WHERE AU_NAME = 'wizadmin'"));
 			Assert.Equal(Scalar(Users, "SELECT GroupID FROM tblCymeFenGroups WHERE Groupname = 'Administrators'"), Scalar(Users, "SELECT U_GROUP FROM USERS WHERE U_NAME = 'wizadmin'"));
 			Assert.Equal(0, Scalar(Projects, "SELECT COUNT(*) FROM ProjectInfo"));
+			Assert.Equal(ServiceControllerStatus.Running, new ServiceController("CymeFenFileMgrService").Status);
 			Assert.NotEqual(DBNull.Value, Scalar("master", "SELECT DB_ID('" + Products + "')"));
 
 			Configuration console = Open("Registration.exe.config");
@@ -96,6 +110,31 @@ namespace CymeFen.Server.ConfigurationUtility.Tests
 			Assert.Equal(0, Scalar(Users, "SELECT COUNT(*) FROM ADMIN_USERS"));
 			Assert.DoesNotContain("UsersDbConnectionString connection string not set", output);
 			Assert.Contains("ProjectDbConnectionString connection string not set", output);
+		}
+
+		[Fact]
+		public void RegistryOrServiceFailure_IsNotReportedAsSuccess()
+		{
+			int exit;
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Dir, "Registration.exe.config"));
+			string output = Run(out exit);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Assert.Contains("Error occured while updating registry", output);
+			Assert.Equal(1, exit);
+
+			DropDatabases();
+			string service = Path.Combine(Dir, "CymeFen.Services.exe");
+			File.Move(service, service + ".away");
+			try
+			{
+				output = Run(out exit);
+			}
+			finally
+			{
+				File.Move(service + ".away", service);
+			}
+			Assert.Contains("Attempt to start service 'CymeFenFileMgrService' failed", output);
+			Assert.Equal(1, exit);
 		}
 
 		[Fact]
