@@ -43,8 +43,9 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			}
 			catch (Exception ex)
 			{
-				// The field is cleared without disposing, so a failed add leaves the factory
-				// undisposed.
+				// A failed add disposes the factory too before the field is cleared.
+				if (_BMDBProjectFact != null)
+					_BMDBProjectFact.Dispose();
 				_BMDBProjectFact = null;
 				// Only the message text is kept; the original exception is not attached as the
 				// inner exception.
@@ -95,6 +96,12 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 					throw new CymeFenFileMgrBMDatabaseException(ex.Message,ex);
 				}
 			}
+			finally
+			{
+				if (_BMDBProjectFact != null)
+					_BMDBProjectFact.Dispose();
+				_BMDBProjectFact = null;
+			}
 			return Status;
 		}
 		/// <summary>
@@ -123,6 +130,8 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			{
 				// A Freash status reading is just easier to use on the client side 
 				BMStatus = this.GetStatus(ProjectGUID, CheckOutUserId, CheckOutUserName);
+				if (_BMDBProjectFact != null)
+					_BMDBProjectFact.Dispose();
 				_BMDBProjectFact = new BizMgrDBProjectFactory(CheckOutUserId, CheckOutUserName);
 				// Start a DB session if the prject is not checked out already
 				if( !BMStatus.CheckedOut && _BMDBProjectFact.CheckOutProject(_BMConnString, ProjectGUID, CheckOutUserId, CheckOutUserName, true) )
@@ -131,14 +140,18 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 					// Status is read again after a successful check-out so the caller sees the new
 					// holder and save time.
 					BMStatus = this.GetStatus(ProjectGUID, CheckOutUserId, CheckOutUserName);
-					// GetProject uses the factory field set just above; it must run after that
-					// assignment.
 					Project = GetProject(ProjectGUID, CheckOutUserId, CheckOutUserName);
 				}
 			}
 			catch (Exception ex)
 			{
 				throw new CymeFenFileMgrBMDatabaseException(string.Format("CheckOutProject: [{0}]", ex.Message));
+			}
+			finally
+			{
+				if (_BMDBProjectFact != null)
+					_BMDBProjectFact.Dispose();
+				_BMDBProjectFact = null;
 			}
 			return IsCheckedOut;
 		}
@@ -164,16 +177,16 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 				// Declared as int though the status property is long, because the factory call
 				// fills it by ref.
 				int  ProjectUniqueId = 0;
-				BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory(UserID, UserName);
-				ProjFact.GetProjectStatus(_BMConnString, ProjectGUID, ref IsCheckedOut, ref CheckOutUserName, ref CheckOutUserId, ref LastSaveDateTime, ref ProjectUniqueId);
+				using (BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory(UserID, UserName))
+				{
+					ProjFact.GetProjectStatus(_BMConnString, ProjectGUID, ref IsCheckedOut, ref CheckOutUserName, ref CheckOutUserId, ref LastSaveDateTime, ref ProjectUniqueId);
+				}
 				Status.CheckedOut = IsCheckedOut;
 				Status.CheckOutUserName = CheckOutUserName;
 				Status.CheckOutUserId = CheckOutUserId;
 				Status.LastSaveDateTime = LastSaveDateTime;
 				Status.ProjectGUID = ProjectGUID;
 				Status.ProjectUniqueID = ProjectUniqueId;
-				ProjFact.Dispose();
-				ProjFact = null;
 			}
 			catch (Exception ex)
 			{
@@ -196,9 +209,11 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			ProxyProj.ProjectGuid = ProjectGUID;
 			try
 			{				
-				// This relies on _BMDBProjectFact having been set by an earlier call; after
-				// AddProject it is null, and the constructor's instance has no user.
-				return _BMDBProjectFact.TranslateBizMgrProject(_BMConnString, ProxyProj);				
+				// A factory of the user's own, as the field may be cleared or hold no user.
+				using (BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory(UserID, UserName))
+				{
+					return ProjFact.TranslateBizMgrProject(_BMConnString, ProxyProj);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -216,10 +231,10 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			bool IsRemoved = false;
 			try
 			{
-				BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory();
-				IsRemoved = ProjFact.DeleteProject(_BMConnString, ProjectGUID);
-				ProjFact.Dispose();
-				ProjFact = null;
+				using (BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory())
+				{
+					IsRemoved = ProjFact.DeleteProject(_BMConnString, ProjectGUID);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -238,10 +253,10 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			bool IsRemoved = false;
 			try
 			{
-				BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory();
-				IsRemoved = ProjFact.DeleteProject(_BMConnString, ProjectUniqueId);
-				ProjFact.Dispose();
-				ProjFact = null;
+				using (BizMgrDBProjectFactory ProjFact = new BizMgrDBProjectFactory())
+				{
+					IsRemoved = ProjFact.DeleteProject(_BMConnString, ProjectUniqueId);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -283,6 +298,12 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			catch (Exception ex)
 			{
 				throw new CymeFenFileMgrBMDatabaseException(string.Format("UndoCheckOutProject: [{0}]", ex.Message));
+			}
+			finally
+			{
+				if (_BMDBProjectFact != null)
+					_BMDBProjectFact.Dispose();
+				_BMDBProjectFact = null;
 			}
 			return Status;
 		}

@@ -1417,6 +1417,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
             retVal.SolutionGUID = Solution.SolutionGUID;
             retVal.TotInstalledPrice = Solution.TotInstalledPrice;
             retVal.User = Solution.User;
+            retVal.UserId = Solution.UserId;
             retVal.ReturnCode = 0;
             retVal.ReturnException = string.Empty;
             retVal.ReturnMsg = string.Empty;
@@ -1555,9 +1556,10 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
         {
             SI5Project retVal;
             XmlSerializer xs = new XmlSerializer(typeof(SI5Project));
-            TextReader tr = new StreamReader(ProjectDTLFileName);
-            retVal = (SI5Project)xs.Deserialize(tr);
-            tr.Close();
+            using (TextReader tr = new StreamReader(ProjectDTLFileName))
+            {
+                retVal = (SI5Project)xs.Deserialize(tr);
+            }
 
             return retVal;
         }

@@ -109,6 +109,7 @@ namespace CymeFen.FileMgr.Tests
                 sln = svc.CheckOutSolution2(Msg("Alpha", guid, "ann", 1, NotCheckedOut));
                 Assert.Equal(CheckedOutToMe, sln.CheckOutStatus);
                 Assert.Equal("ann", sln.User);
+                Assert.Equal(1, sln.UserId);
                 Assert.True(new BusMgrSvc().GetStatus(guid, 1, "ann").CheckedOut);
                 Assert.EndsWith("CymeFenFileMgrCheckInOutException", Fault(() => svc.CheckInSolution(Msg("Alpha", guid, "bob", 2, Mine))));
 
@@ -150,6 +151,17 @@ namespace CymeFen.FileMgr.Tests
             BMDBStatus status = null;
             Assert.True(new BusMgrSvc().CheckOutProject(ref project, ref status, beta, 2, "bob", DateTime.Now));
             Assert.EndsWith("CymeFenFileMgrBMException", Fault(() => svc.CheckOutSolution2(Msg("Beta", beta, "ann", 1, NotCheckedOut))));
+
+            // a project file the server can't read is refused and left free to be written again
+            string gamma = Project("Gamma");
+            string dtl = Path.Combine(_Root, "Gamma", "Gamma.dtl");
+            File.WriteAllText(dtl, "not a project");
+            Fault(() => svc.CheckInSolution(Msg("Gamma", gamma, "ann", 1, Mine, "Gamma.dtl")));
+            File.WriteAllText(dtl, string.Empty);
+            // the project read back after an add on the same instance
+            BusMgrSvc bm = new BusMgrSvc();
+            bm.AddProject(new SI5Project { ProjectGuid = gamma, ProjectName = "Gamma" }, 1, "ann");
+            Assert.Equal("Gamma", bm.GetProject(gamma, 1, "ann").ProjectName);
         }
 
         [Fact]
