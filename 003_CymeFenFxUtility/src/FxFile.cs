@@ -29,13 +29,12 @@ namespace CymeFen.FxUtility
         {
             if (value)
             {
-                // Both branches replace every attribute rather than only the read-only flag, so
-                // Hidden or Archive are cleared either way.
-                File.SetAttributes(path, FileAttributes.ReadOnly);
+                // Only the read-only flag changes; Hidden, Archive and the others stay.
+                File.SetAttributes(path, File.GetAttributes(path) | FileAttributes.ReadOnly);
             }
             else
             {
-                File.SetAttributes(path, FileAttributes.Normal);
+                File.SetAttributes(path, File.GetAttributes(path) & ~FileAttributes.ReadOnly);
             }
         }
 
