@@ -116,6 +116,7 @@ namespace CymeFen.Server.ConfigurationUtility.Tests
 		public void RegistryOrServiceFailure_IsNotReportedAsSuccess()
 		{
 			int exit;
+			// Mono keeps the registry in the folder this names; a file there makes each write fail.
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Dir, "Registration.exe.config"));
 			string output = Run(out exit);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
