@@ -44,9 +44,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			catch (Exception ex)
 			{
 				// A failed add disposes the factory too before the field is cleared.
-				if (_BMDBProjectFact != null)
-					_BMDBProjectFact.Dispose();
-				_BMDBProjectFact = null;
+				releaseFactory();
 				// Only the message text is kept; the original exception is not attached as the
 				// inner exception.
 				throw new CymeFenFileMgrBMDatabaseException(String.Format("AddProject: [{0}] ", ex.Message));
@@ -98,9 +96,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			}
 			finally
 			{
-				if (_BMDBProjectFact != null)
-					_BMDBProjectFact.Dispose();
-				_BMDBProjectFact = null;
+				releaseFactory();
 			}
 			return Status;
 		}
@@ -130,8 +126,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			{
 				// A Freash status reading is just easier to use on the client side 
 				BMStatus = this.GetStatus(ProjectGUID, CheckOutUserId, CheckOutUserName);
-				if (_BMDBProjectFact != null)
-					_BMDBProjectFact.Dispose();
+				releaseFactory();
 				_BMDBProjectFact = new BizMgrDBProjectFactory(CheckOutUserId, CheckOutUserName);
 				// Start a DB session if the prject is not checked out already
 				if( !BMStatus.CheckedOut && _BMDBProjectFact.CheckOutProject(_BMConnString, ProjectGUID, CheckOutUserId, CheckOutUserName, true) )
@@ -149,9 +144,7 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			}
 			finally
 			{
-				if (_BMDBProjectFact != null)
-					_BMDBProjectFact.Dispose();
-				_BMDBProjectFact = null;
+				releaseFactory();
 			}
 			return IsCheckedOut;
 		}
@@ -301,11 +294,18 @@ namespace CymeFen.SystemIntegrator.FileMgr.Server
 			}
 			finally
 			{
-				if (_BMDBProjectFact != null)
-					_BMDBProjectFact.Dispose();
-				_BMDBProjectFact = null;
+				releaseFactory();
 			}
 			return Status;
+		}
+		/// <summary>
+		/// Disposes the factory the field holds, if any, and clears the field.
+		/// </summary>
+		private void releaseFactory()
+		{
+			if (_BMDBProjectFact != null)
+				_BMDBProjectFact.Dispose();
+			_BMDBProjectFact = null;
 		}
 	}
 }
